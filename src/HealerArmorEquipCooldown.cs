@@ -27,18 +27,18 @@ namespace Vikings_Magic
 
     private static readonly HashSet<string> Pieces = new(StringComparer.Ordinal)
     {
-      "QUARORO_bforest_healer_helmet",
-      "QUARORO_bforest_healer_chest",
-      "QUARORO_bforest_healer_legs",
-      "QUARORO_bforest_healer_cape",
-      "QUARORO_mountain_healer_helmet",
-      "QUARORO_mountain_healer_chest",
-      "QUARORO_mountain_healer_legs",
-      "QUARORO_mountain_healer_cape",
-      "QUARORO_mistlands_healer_helmet",
-      "QUARORO_mistlands_healer_chest",
-      "QUARORO_mistlands_healer_legs",
-      "QUARORO_mistlands_healer_cape"
+      "RDM_bforest_healer_helmet",
+      "RDM_bforest_healer_chest",
+      "RDM_bforest_healer_legs",
+      "RDM_bforest_healer_cape",
+      "RDM_mountain_healer_helmet",
+      "RDM_mountain_healer_chest",
+      "RDM_mountain_healer_legs",
+      "RDM_mountain_healer_cape",
+      "RDM_mistlands_healer_helmet",
+      "RDM_mistlands_healer_chest",
+      "RDM_mistlands_healer_legs",
+      "RDM_mistlands_healer_cape"
     };
 
     /// <summary>
@@ -217,18 +217,18 @@ namespace Vikings_Magic
   {
     private static readonly string[] DescriptionTokens = new[]
     {
-      "item_QUARORO_bforest_healer_helmet_description",
-      "item_QUARORO_bforest_healer_chest_description",
-      "item_QUARORO_bforest_healer_legs_description",
-      "item_QUARORO_bforest_healer_cape_description",
-      "item_QUARORO_mountain_healer_helmet_description",
-      "item_QUARORO_mountain_healer_chest_description",
-      "item_QUARORO_mountain_healer_legs_description",
-      "item_QUARORO_mountain_healer_cape_description",
-      "item_QUARORO_mistlands_healer_helmet_description",
-      "item_QUARORO_mistlands_healer_chest_description",
-      "item_QUARORO_mistlands_healer_legs_description",
-      "item_QUARORO_mistlands_healer_cape_description"
+      "item_RDM_bforest_healer_helmet_description",
+      "item_RDM_bforest_healer_chest_description",
+      "item_RDM_bforest_healer_legs_description",
+      "item_RDM_bforest_healer_cape_description",
+      "item_RDM_mountain_healer_helmet_description",
+      "item_RDM_mountain_healer_chest_description",
+      "item_RDM_mountain_healer_legs_description",
+      "item_RDM_mountain_healer_cape_description",
+      "item_RDM_mistlands_healer_helmet_description",
+      "item_RDM_mistlands_healer_chest_description",
+      "item_RDM_mistlands_healer_legs_description",
+      "item_RDM_mistlands_healer_cape_description"
     };
     private static bool _placeholdersRegistered;
 

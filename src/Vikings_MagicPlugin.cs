@@ -52,7 +52,7 @@ namespace Vikings_Magic
             {
                 // The slot getter resolves the tracked codex for each player, and IsCodexItem
                 // limits what the slot accepts.
-                AzuEpiApi.AddSlot(CodexSlotName, p => CodexSlot.GetEquippedCodex(p), CodexSlot.IsCodexItem);
+                AzuEpiApi.AddSlot(CodexSlotName, p => CodexSlot.GetEquippedCodex(p), CodexSlot.IsCodexItem, -1);
             }
         }
 

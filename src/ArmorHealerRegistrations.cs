@@ -4,16 +4,16 @@ namespace Vikings_Magic
     /// <summary>
     /// Registers the healer armour variants for Black Forest, Mountains and Mistlands only. Each
     /// one copies the station, level and both cost lists of the matching piece in
-    /// Registrations_Armor, so a retune there has to be made here as well.
+    /// ArmorRegistrations, so a retune there has to be made here as well.
     /// </summary>
-    internal static class Registrations_ArmorHealer
+    internal static class ArmorHealerRegistrations
 
     {
         /// <summary>
-        /// The local variable names repeat those in RegisterArmor, but they live in a separate
+        /// The local variable names repeat those in ArmorRegistrations.Register, but they live in a separate
         /// method and do not clash. Only the prefab strings must be unique across both files.
         /// </summary>
-        public static void RegisterArmorHealer()
+        public static void Register()
         {
             #region Black Forest
             // Black Forest

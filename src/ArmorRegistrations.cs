@@ -7,7 +7,7 @@ namespace Vikings_Magic
     /// same order, so a new region can be added by copying one block and changing only the prefab
     /// names and numbers.
     /// </summary>
-    internal static class Registrations_Armor
+    internal static class ArmorRegistrations
 
     {
         /// <summary>
@@ -15,7 +15,7 @@ namespace Vikings_Magic
         /// exist in that bundle under exactly that spelling. The station names and material names
         /// are matched by string, so a typo gives no compile error.
         /// </summary>
-        public static void RegisterArmor()
+        public static void Register()
         {
             #region Meadows
             // Meadows

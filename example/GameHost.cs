@@ -142,7 +142,7 @@ namespace Example
                 "recipes" => Recipes(),
                 "translate" => L("$" + a[1].TrimStart('$')),
                 "config" => string.Join("\n", Plugin.Config.Entries.Select(e => $"[{e.Definition.Section}] {e.Definition.Key} = {e.GetSerializedValue()}")),
-                "server" => Server(line.Trim()["server".Length..line.Trim().LastIndexOf(' ')].Trim(), a[^1]),
+                "server" => Server(string.Join(' ', a[1..^1]), a[^1]),
                 "wait" => Waited(float.Parse(a[1], CultureInfo.InvariantCulture)),
                 _ => $"unknown command {a[0]}"
             };

@@ -1,7 +1,7 @@
 // Small working replacement for the PieceManager library (no registry serves it): a BuildPiece
 // loads its prefab from the plug-in's asset bundle and records its build station, category and
-// costs; the piece is added to ZNetScene when it awakes, and its station and costs are resolved
-// when ObjectDB awakes. MaterialReplacer keeps the prefabs registered for a shader swap.
+// costs; the piece is added to ZNetScene through ItemManager's prefab registration, and its station
+// and costs are resolved when ObjectDB awakes. MaterialReplacer keeps the prefabs registered for a shader swap.
 #nullable enable
 using System.Collections.Generic;
 using System.Linq;
@@ -36,20 +36,12 @@ namespace PieceManager
 
         public BuildPiece(string assetBundleFileName, string prefabName, string folderName = "assets")
         {
-            Prefab = ItemManager.PrefabManager.RegisterAssetBundle(assetBundleFileName, folderName).LoadAsset<GameObject>(prefabName)
-                ?? throw new System.InvalidOperationException($"Prefab {prefabName} is not in asset bundle {assetBundleFileName}.");
+            Prefab = ItemManager.PrefabManager.RegisterPrefab(assetBundleFileName, prefabName, folderName);
             RegisteredPieces.Add(this);
             if (_patched) return;
             _patched = true;
-            var harmony = new Harmony("org.bepinex.helpers.PieceManager");
-            harmony.Patch(AccessTools.Method(typeof(ZNetScene), "Awake"), prefix: new HarmonyMethod(typeof(BuildPiece), nameof(Patch_ZNetSceneAwake)));
-            harmony.Patch(AccessTools.Method(typeof(ObjectDB), "Awake"), postfix: new HarmonyMethod(typeof(BuildPiece), nameof(Patch_ObjectDBAwake)));
-        }
-
-        private static void Patch_ZNetSceneAwake(ZNetScene __instance)
-        {
-            foreach (BuildPiece piece in RegisteredPieces.Where(p => !__instance.m_prefabs.Contains(p.Prefab)))
-                __instance.m_prefabs.Add(piece.Prefab);
+            new Harmony("org.bepinex.helpers.PieceManager").Patch(AccessTools.Method(typeof(ObjectDB), "Awake"),
+                postfix: new HarmonyMethod(typeof(BuildPiece), nameof(Patch_ObjectDBAwake)));
         }
 
         private static void Patch_ObjectDBAwake(ObjectDB __instance)

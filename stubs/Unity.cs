@@ -244,7 +244,7 @@ namespace UnityEngine
 
     /// <summary>
     /// An asset bundle read from the plug-in's bundle data: each asset is a blank placeholder with
-    /// only the gameplay fields that the data gives (see the Valheim stand-in's BundleData).
+    /// only the gameplay fields that the data gives (read in AssetBundle.cs).
     /// </summary>
     public partial class AssetBundle : Object
     {

@@ -401,9 +401,11 @@ public class Inventory
 
     public void Changed(bool updateWeight, bool updateGui) { }
 
+    private IEnumerable<ItemDrop.ItemData> StacksOf(ItemDrop.ItemData item) =>
+        m_inventory.Where(i => i.m_shared.m_name == item.m_shared.m_name && i.m_quality == item.m_quality);
+
     private int FreeSpaceFor(ItemDrop.ItemData item) =>
-        m_inventory.Where(i => i.m_shared.m_name == item.m_shared.m_name && i.m_quality == item.m_quality)
-            .Sum(i => i.m_shared.m_maxStackSize - i.m_stack)
+        StacksOf(item).Sum(i => i.m_shared.m_maxStackSize - i.m_stack)
         + (m_slots - m_inventory.Count) * item.m_shared.m_maxStackSize;
 
     public bool CanAddItem(ItemDrop.ItemData item, int stack = -1) => FreeSpaceFor(item) >= (stack < 0 ? item.m_stack : stack);
@@ -412,7 +414,7 @@ public class Inventory
     {
         if (!CanAddItem(item)) return false;
         int left = item.m_stack;
-        foreach (ItemDrop.ItemData i in m_inventory.Where(i => i.m_shared.m_name == item.m_shared.m_name && i.m_quality == item.m_quality))
+        foreach (ItemDrop.ItemData i in StacksOf(item))
         {
             int moved = Mathf.Min(left, i.m_shared.m_maxStackSize - i.m_stack);
             i.m_stack += moved;

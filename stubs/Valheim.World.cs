@@ -1,5 +1,5 @@
-// Stand-in for Valheim's network session and world (the game is a host, not rebuilt): ZNet exists
-// only in a network session (null in single player), objects are owned by a session id, a routed
+// Stand-in for Valheim's network session and world (the game is a host, not rebuilt): ZNet is the
+// session (a local server in single player), objects are owned by a session id, a routed
 // call is delivered here, and the world is a grid of zones with a biome and a ground height under
 // one water level.
 #nullable enable

@@ -100,9 +100,9 @@ namespace Vikings_Magic.Tests
         [Fact]
         public void Book_heal_settings_are_clamped_before_they_reach_the_book()
         {
-            var radius = Host.Plugin.Config.Entries.Single(e => e.Definition.Section == "04 - Book Healing Effect - book_heal_03" && e.Definition.Key == "Radius");
-            var ttl = Host.Plugin.Config.Entries.Single(e => e.Definition.Section == "04 - Book Healing Effect - book_heal_03" && e.Definition.Key == "TTL");
-            var interval = Host.Plugin.Config.Entries.Single(e => e.Definition.Section == "04 - Book Healing Effect - book_heal_03" && e.Definition.Key == "Heal_Interval");
+            BepInEx.Configuration.ConfigEntryBase Setting(string key) =>
+                Host.Plugin.Config.Entries.Single(e => e.Definition.Section == "04 - Book Healing Effect - book_heal_03" && e.Definition.Key == key);
+            var (radius, ttl, interval) = (Setting("Radius"), Setting("TTL"), Setting("Heal_Interval"));
             ItemDrop.ItemData.SharedData book = ObjectDB.instance.GetItemPrefab("RDM_book_heal_03")!.GetComponent<ItemDrop>()!.m_itemData.m_shared;
             try
             {

@@ -1,6 +1,7 @@
 // Codex slot integration: registration + equip/unequip lifecycle + set-effect hooks.
 #nullable enable
 using System.Collections.Generic;
+using System.Linq;
 using HarmonyLib;
 
 namespace Vikings_Magic
@@ -10,7 +11,8 @@ namespace Vikings_Magic
     {
         /// <summary>
         /// Holds, per player, the stable hashes of the status effects this class added on the last
-        /// update, so the next update removes exactly those before re-adding.
+        /// update, so the next update removes those, unless the worn equipment still gives them,
+        /// before re-adding.
         /// </summary>
         private static readonly Dictionary<Humanoid, List<int>> LastAppliedCodexEffects = new();
 
@@ -305,11 +307,12 @@ namespace Vikings_Magic
                 return;
 
             // Effects from the previous update are removed first, so a swapped or removed codex
-            // loses its effects.
+            // loses its effects; one that the original still applies for worn equipment stays.
             if (LastAppliedCodexEffects.TryGetValue(__instance, out List<int>? oldCodexEffects) && oldCodexEffects != null)
             {
                 for (int i = 0; i < oldCodexEffects.Count; i++)
-                    seman.RemoveStatusEffect(oldCodexEffects[i]);
+                    if (!__instance.m_equipmentStatusEffects.Any(se => se.NameHash() == oldCodexEffects[i]))
+                        seman.RemoveStatusEffect(oldCodexEffects[i]);
 
                 oldCodexEffects.Clear();
             }

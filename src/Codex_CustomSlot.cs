@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using HarmonyLib;
 using UnityEngine;
 
@@ -338,11 +339,13 @@ namespace Vikings_Magic
             SEMan? seMan = __instance.m_seman;
             if (seMan == null) return;
 
-            // Remove ONLY the Codex statuses we previously added (do not touch other sources)
+            // Remove ONLY the Codex statuses we previously added (do not touch other sources,
+            // so one that vanilla still applies for worn equipment stays)
             if (LastAppliedCodexEffects.TryGetValue(__instance, out List<int>? last) && last != null)
             {
                 for (int i = 0; i < last.Count; i++)
-                    seMan.RemoveStatusEffect(last[i], false);
+                    if (!__instance.m_equipmentStatusEffects.Any(se => se.NameHash() == last[i]))
+                        seMan.RemoveStatusEffect(last[i], false);
                 last.Clear();
             }
             else

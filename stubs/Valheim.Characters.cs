@@ -48,7 +48,7 @@ public class Humanoid : Character
 {
     public ItemDrop.ItemData? m_rightItem, m_leftItem, m_chestItem, m_legItem, m_helmetItem, m_shoulderItem, m_utilityItem;
     protected Inventory m_inventory = null!;
-    private readonly HashSet<int> m_equipmentStatusEffects = new();
+    public readonly HashSet<StatusEffect> m_equipmentStatusEffects = new();
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override void Awake()
@@ -193,23 +193,23 @@ public class Humanoid : Character
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void UpdateEquipmentStatusEffects()
     {
-        var wanted = new Dictionary<int, StatusEffect>();
+        var wanted = new HashSet<StatusEffect>();
         foreach (ItemDrop.ItemData item in EquippedItems())
         {
             ItemDrop.ItemData.SharedData s = item.m_shared;
-            if (s.m_equipStatusEffect != null) wanted[s.m_equipStatusEffect.NameHash()] = s.m_equipStatusEffect;
+            if (s.m_equipStatusEffect != null) wanted.Add(s.m_equipStatusEffect);
             if (s.m_setStatusEffect != null && !string.IsNullOrEmpty(s.m_setName) && GetSetCount(s.m_setName) >= s.m_setSize)
-                wanted[s.m_setStatusEffect.NameHash()] = s.m_setStatusEffect;
+                wanted.Add(s.m_setStatusEffect);
         }
 
-        foreach (int hash in m_equipmentStatusEffects.Where(h => !wanted.ContainsKey(h)).ToList())
+        foreach (StatusEffect se in m_equipmentStatusEffects.Where(se => !wanted.Contains(se)).ToList())
         {
-            m_seman.RemoveStatusEffect(hash);
-            m_equipmentStatusEffects.Remove(hash);
+            m_seman.RemoveStatusEffect(se.NameHash());
+            m_equipmentStatusEffects.Remove(se);
         }
 
-        foreach (KeyValuePair<int, StatusEffect> se in wanted)
-            if (m_equipmentStatusEffects.Add(se.Key)) m_seman.AddStatusEffect(se.Value);
+        foreach (StatusEffect se in wanted)
+            if (m_equipmentStatusEffects.Add(se)) m_seman.AddStatusEffect(se);
     }
 
     public void TriggerEquipEffect(ItemDrop.ItemData item) { }

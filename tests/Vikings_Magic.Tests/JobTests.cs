@@ -217,6 +217,13 @@ namespace Vikings_Magic.Tests
             player.UnequipItem(codex);
             Assert.Null(slot.GetItem(player));
             Assert.False(Has("SE_codex_thunder_02"));
+
+            // A codex of the worn armour's set leaves the armour's set effect on when it comes off.
+            ItemDrop.ItemData helmet = Give("RDM_bforest_healer_helmet"), setCodex = Give("RDM_codex_fire_02");
+            (setCodex.m_shared.m_setName, setCodex.m_shared.m_setSize, setCodex.m_shared.m_setStatusEffect) = ("healer_bforest", 1, helmet.m_shared.m_setStatusEffect);
+            Assert.True(player.EquipItem(helmet) && player.EquipItem(setCodex));
+            player.UnequipItem(setCodex);
+            Assert.True(Has("SetEffect_healer_bforest"));
         }
 
         [Fact]

@@ -9,7 +9,6 @@
 #nullable enable
 using System;
 using System.Collections.Generic;
-using HarmonyLib;
 using UnityEngine;
 
 namespace Vikings_Magic

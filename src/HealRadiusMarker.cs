@@ -5,7 +5,6 @@
  * player and sets its CircleProjector radius from the book's config. The prefab lookup is tried
  * only once, so if it fails no marker is ever shown.
  */
-using HarmonyLib;
 using UnityEngine;
 
 namespace Vikings_Magic

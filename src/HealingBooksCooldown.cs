@@ -10,11 +10,9 @@
 using BepInEx.Configuration;
 using System;
 using System.Collections.Generic;
-using System.Reflection.Emit;
 using HarmonyLib;
 using JetBrains.Annotations;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 namespace Vikings_Magic;
 

@@ -5,7 +5,6 @@
  * WorkBenchRegistrations. The first three orbs need the first-tier mage table at level 2, and the
  * plains orb needs the second-tier table at level 1.
  */
-using BepInEx.Logging;
 using ItemManager;
 
 namespace Vikings_Magic

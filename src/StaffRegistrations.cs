@@ -6,7 +6,6 @@
  * ashlands need the second-tier table at level 1. The table names are plain strings and must match
  * the build pieces in WorkBenchRegistrations exactly.
  */
-using BepInEx.Logging;
 using ItemManager;
 
 namespace Vikings_Magic

@@ -6,13 +6,11 @@
  * Projectiles that received hit data are left alone, and so are AoEs that received hit data and
  * also use attack settings.
  */
-using BepInEx.Configuration;
 using System;
 using System.Collections.Generic;
 using HarmonyLib;
 using JetBrains.Annotations;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 namespace Vikings_Magic;
 

@@ -4,7 +4,6 @@
  * the prefab for the shader swap. Every amount and station here is identical to the matching
  * protection orb in OrbRegistrations, so a change to one set leaves the other unchanged.
  */
-using BepInEx.Logging;
 using ItemManager;
 
 namespace Vikings_Magic

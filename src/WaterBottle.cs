@@ -7,13 +7,11 @@
  * and the empty stack shrinks by that amount. After a fill, the original use is skipped, a sound
  * is spawned, and further fills are held off for 0.25 seconds.
  */
-using BepInEx.Configuration;
 using System;
 using System.Collections.Generic;
 using HarmonyLib;
 using JetBrains.Annotations;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 namespace Vikings_Magic;
 

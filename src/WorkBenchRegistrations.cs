@@ -5,7 +5,6 @@
  * swap. The two table names are also the station names that the staff, wand and orb recipes ask
  * for, so these strings must stay in step with those files.
  */
-using BepInEx.Logging;
 using PieceManager;
 
 namespace Vikings_Magic

@@ -409,9 +409,3 @@ namespace UnityEngine.Audio
         public AudioMixer? audioMixer { get; internal set; }
     }
 }
-
-namespace UnityEngine.SceneManagement
-{
-    /// <summary>Only here because the plug-in's files import this namespace.</summary>
-    public struct Scene { }
-}

@@ -85,7 +85,7 @@ namespace Vikings_Magic {
       /// Runs after the original method and receives the same objectDB argument.
       /// </summary>
       private static void Postfix(ItemManager.Item __instance, ObjectDB objectDB)
-        => UpgraderRegistrations.Apply(__instance, objectDB);
+        => Apply(__instance, objectDB);
     }
 
     [HarmonyPatch(typeof(ItemManager.Item), "UpdateCraftConfig")]
@@ -95,38 +95,37 @@ namespace Vikings_Magic {
       /// in that case.
       /// </summary>
       private static void Postfix(ItemManager.Item __instance)
-        => UpgraderRegistrations.Apply(__instance, ObjectDB.instance);
+        => Apply(__instance, ObjectDB.instance);
     }
 
     private static void Apply(ItemManager.Item item, ObjectDB objectDB) {
-      if ((Object)objectDB == (Object)null)
+      if (objectDB == null)
         return;
       // Items in neither table are left alone, so only the listed prefabs gain an upgrader.
-      if (!UpgraderRegistrations.ArmorTiers.TryGetValue(((Object)item.Prefab).name, out int rank) && !UpgraderRegistrations.WeaponTiers.TryGetValue(((Object)item.Prefab).name, out rank))
+      if (!ArmorTiers.TryGetValue(item.Prefab.name, out int rank) && !WeaponTiers.TryGetValue(item.Prefab.name, out rank))
         return;
       // Example: RDM_swamp_chest has rank 2 and is an armor key, which gives Upgrader2Armor.
       // RDM_wand_plains gives Upgrader4Weapon.
-      string name = string.Format("Upgrader{0}{1}", (object)rank, (object)(UpgraderRegistrations.ArmorTiers.ContainsKey(((Object)item.Prefab).name) ? "Armor" : "Weapon"));
-      GameObject itemPrefab = objectDB.GetItemPrefab(name);
-      ItemDrop component1 = itemPrefab != null
-          ? itemPrefab.GetComponent<ItemDrop>()
-          : (ItemDrop)null;
-      ItemDrop component2 = item.Prefab.GetComponent<ItemDrop>();
-      // Casting to UnityEngine.Object makes these comparisons use Unity's null check. If either
-      // ItemDrop is missing, no recipe is changed.
-      if ((Object)component1 == (Object)null || (Object)component2 == (Object)null)
+      string name = string.Format("Upgrader{0}{1}", rank, ArmorTiers.ContainsKey(item.Prefab.name) ? "Armor" : "Weapon");
+      GameObject upgraderPrefab = objectDB.GetItemPrefab(name);
+      ItemDrop upgraderDrop = upgraderPrefab != null
+          ? upgraderPrefab.GetComponent<ItemDrop>()
+          : null;
+      ItemDrop itemDrop = item.Prefab.GetComponent<ItemDrop>();
+      // These comparisons use Unity's null check. If either ItemDrop is missing, no recipe is
+      // changed.
+      if (upgraderDrop == null || itemDrop == null)
         return;
       foreach (Recipe recipe in objectDB.m_recipes) {
-        // The double negation reads as equality: the body runs only for recipes whose output is
-        // this item's ItemDrop.
-        if (!((Object)recipe.m_item != (Object)component2)) {
-          List<global::Piece.Requirement> requirementList = new List<global::Piece.Requirement>((IEnumerable<global::Piece.Requirement>)recipe.m_resources);
+        // Only recipes whose output is this item's ItemDrop are changed.
+        if (recipe.m_item == itemDrop) {
+          List<Piece.Requirement> requirementList = new List<Piece.Requirement>(recipe.m_resources);
           // Earlier upgrader entries are removed before one is added, so repeated calls from
           // registration and config updates do not stack duplicates.
-          requirementList.RemoveAll((global::System.Predicate<global::Piece.Requirement>)(requirement => requirement.m_upgraderResource));
+          requirementList.RemoveAll(requirement => requirement.m_upgraderResource);
           // Adds exactly one upgrader per recipe, with a per-level amount of zero.
-          requirementList.Add(new global::Piece.Requirement() {
-            m_resItem = component1,
+          requirementList.Add(new Piece.Requirement() {
+            m_resItem = upgraderDrop,
             m_amount = 1,
             m_amountPerLevel = 0,
             m_upgraderResource = true

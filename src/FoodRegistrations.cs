@@ -10,101 +10,101 @@ using PieceManager;
 namespace Vikings_Magic {
   internal static class FoodRegistrations {
     internal static void Register() {
-      ItemManager.Item item1 = new ItemManager.Item("rd_magic", "RDM_soup_meadows");
+      ItemManager.Item RDM_soup_meadows = new ItemManager.Item("rd_magic", "RDM_soup_meadows");
       // Inventory crafting needs no station, so this is the only soup available before a Cauldron.
-      item1.Crafting.Add(ItemManager.CraftingTable.Inventory, 1);
+      RDM_soup_meadows.Crafting.Add(ItemManager.CraftingTable.Inventory, 1);
       // Ingredients are given as name strings, so this must match the full bottle's prefab name
       // exactly, including its spelling.
-      item1.RequiredItems.Add("RDM_water_bootle_full", 2, 0, false);
-      item1.RequiredItems.Add("RawMeat", 2, 0, false);
-      item1.RequiredItems.Add("Dandelion", 4, 0, false);
-      item1.RequiredItems.Add("Mushroom", 4, 0, false);
-      MaterialReplacer.RegisterGameObjectForShaderSwap(item1.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
-      ItemManager.Item item2 = new ItemManager.Item("rd_magic", "RDM_soup_bforest");
+      RDM_soup_meadows.RequiredItems.Add("RDM_water_bootle_full", 2, 0, false);
+      RDM_soup_meadows.RequiredItems.Add("RawMeat", 2, 0, false);
+      RDM_soup_meadows.RequiredItems.Add("Dandelion", 4, 0, false);
+      RDM_soup_meadows.RequiredItems.Add("Mushroom", 4, 0, false);
+      MaterialReplacer.RegisterGameObjectForShaderSwap(RDM_soup_meadows.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
+      ItemManager.Item RDM_soup_bforest = new ItemManager.Item("rd_magic", "RDM_soup_bforest");
       // Cauldron level follows the biome in the name: bforest 1, swamp 2, mountain 3, plains 4.
       // The meads use the same ladder.
-      item2.Crafting.Add(ItemManager.CraftingTable.Cauldron, 1);
-      item2.RequiredItems.Add("RDM_water_bootle_full", 2, 0, false);
-      item2.RequiredItems.Add("Thistle", 3, 0, false);
-      item2.RequiredItems.Add("MushroomYellow", 4, 0, false);
-      item2.RequiredItems.Add("Carrot", 4, 0, false);
-      MaterialReplacer.RegisterGameObjectForShaderSwap(item2.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
-      ItemManager.Item item3 = new ItemManager.Item("rd_magic", "RDM_soup_swamp");
-      item3.Crafting.Add(ItemManager.CraftingTable.Cauldron, 2);
-      item3.RequiredItems.Add("RDM_water_bootle_full", 2, 0, false);
-      item3.RequiredItems.Add("Bloodbag", 2, 0, false);
-      item3.RequiredItems.Add("Entrails", 4, 0, false);
+      RDM_soup_bforest.Crafting.Add(ItemManager.CraftingTable.Cauldron, 1);
+      RDM_soup_bforest.RequiredItems.Add("RDM_water_bootle_full", 2, 0, false);
+      RDM_soup_bforest.RequiredItems.Add("Thistle", 3, 0, false);
+      RDM_soup_bforest.RequiredItems.Add("MushroomYellow", 4, 0, false);
+      RDM_soup_bforest.RequiredItems.Add("Carrot", 4, 0, false);
+      MaterialReplacer.RegisterGameObjectForShaderSwap(RDM_soup_bforest.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
+      ItemManager.Item RDM_soup_swamp = new ItemManager.Item("rd_magic", "RDM_soup_swamp");
+      RDM_soup_swamp.Crafting.Add(ItemManager.CraftingTable.Cauldron, 2);
+      RDM_soup_swamp.RequiredItems.Add("RDM_water_bootle_full", 2, 0, false);
+      RDM_soup_swamp.RequiredItems.Add("Bloodbag", 2, 0, false);
+      RDM_soup_swamp.RequiredItems.Add("Entrails", 4, 0, false);
       // The swamp soup takes 6 Turnip and the swamp mead takes 8, so both draw on the same crop.
-      item3.RequiredItems.Add("Turnip", 6, 0, false);
-      MaterialReplacer.RegisterGameObjectForShaderSwap(item3.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
-      ItemManager.Item item4 = new ItemManager.Item("rd_magic", "RDM_soup_mountain");
-      item4.Crafting.Add(ItemManager.CraftingTable.Cauldron, 3);
-      item4.RequiredItems.Add("RDM_water_bootle_full", 2, 0, false);
-      item4.RequiredItems.Add("Onion", 5, 0, false);
+      RDM_soup_swamp.RequiredItems.Add("Turnip", 6, 0, false);
+      MaterialReplacer.RegisterGameObjectForShaderSwap(RDM_soup_swamp.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
+      ItemManager.Item RDM_soup_mountain = new ItemManager.Item("rd_magic", "RDM_soup_mountain");
+      RDM_soup_mountain.Crafting.Add(ItemManager.CraftingTable.Cauldron, 3);
+      RDM_soup_mountain.RequiredItems.Add("RDM_water_bootle_full", 2, 0, false);
+      RDM_soup_mountain.RequiredItems.Add("Onion", 5, 0, false);
       // AncientSeed also appears in the tier 1 codices, heal book 01 and drink 01.
-      item4.RequiredItems.Add("AncientSeed", 3, 0, false);
-      item4.RequiredItems.Add("WolfMeat", 2, 0, false);
-      MaterialReplacer.RegisterGameObjectForShaderSwap(item4.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
-      ItemManager.Item item5 = new ItemManager.Item("rd_magic", "RDM_soup_plains");
-      item5.Crafting.Add(ItemManager.CraftingTable.Cauldron, 4);
-      item5.RequiredItems.Add("RDM_water_bootle_full", 2, 0, false);
-      item5.RequiredItems.Add("BarleyFlour", 6, 0, false);
-      item5.RequiredItems.Add("Cloudberry", 4, 0, false);
+      RDM_soup_mountain.RequiredItems.Add("AncientSeed", 3, 0, false);
+      RDM_soup_mountain.RequiredItems.Add("WolfMeat", 2, 0, false);
+      MaterialReplacer.RegisterGameObjectForShaderSwap(RDM_soup_mountain.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
+      ItemManager.Item RDM_soup_plains = new ItemManager.Item("rd_magic", "RDM_soup_plains");
+      RDM_soup_plains.Crafting.Add(ItemManager.CraftingTable.Cauldron, 4);
+      RDM_soup_plains.RequiredItems.Add("RDM_water_bootle_full", 2, 0, false);
+      RDM_soup_plains.RequiredItems.Add("BarleyFlour", 6, 0, false);
+      RDM_soup_plains.RequiredItems.Add("Cloudberry", 4, 0, false);
       // This single ChickenEgg is the smallest amount of any ingredient in the soup recipes.
-      item5.RequiredItems.Add("ChickenEgg", 1, 0, false);
-      MaterialReplacer.RegisterGameObjectForShaderSwap(item5.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
-      ItemManager.Item item6 = new ItemManager.Item("rd_magic", "RDM_mead_meadows");
-      item6.Crafting.Add(ItemManager.CraftingTable.Inventory, 1);
+      RDM_soup_plains.RequiredItems.Add("ChickenEgg", 1, 0, false);
+      MaterialReplacer.RegisterGameObjectForShaderSwap(RDM_soup_plains.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
+      ItemManager.Item RDM_mead_meadows = new ItemManager.Item("rd_magic", "RDM_mead_meadows");
+      RDM_mead_meadows.Crafting.Add(ItemManager.CraftingTable.Inventory, 1);
       // Meads take one bottle and one other ingredient, here 5 Raspberry, so they need fewer items
       // than the soup of the same biome.
-      item6.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
-      item6.RequiredItems.Add("Raspberry", 5, 0, false);
-      MaterialReplacer.RegisterGameObjectForShaderSwap(item6.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
-      ItemManager.Item item7 = new ItemManager.Item("rd_magic", "RDM_mead_bforest");
-      item7.Crafting.Add(ItemManager.CraftingTable.Cauldron, 1);
-      item7.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
-      item7.RequiredItems.Add("Blueberries", 5, 0, false);
-      MaterialReplacer.RegisterGameObjectForShaderSwap(item7.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
-      ItemManager.Item item8 = new ItemManager.Item("rd_magic", "RDM_mead_swamp");
-      item8.Crafting.Add(ItemManager.CraftingTable.Cauldron, 2);
-      item8.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
-      item8.RequiredItems.Add("Turnip", 8, 0, false);
-      MaterialReplacer.RegisterGameObjectForShaderSwap(item8.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
-      ItemManager.Item item9 = new ItemManager.Item("rd_magic", "RDM_mead_mountain");
-      item9.Crafting.Add(ItemManager.CraftingTable.Cauldron, 3);
-      item9.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
-      item9.RequiredItems.Add("FreezeGland", 4, 0, false);
-      MaterialReplacer.RegisterGameObjectForShaderSwap(item9.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
-      ItemManager.Item item10 = new ItemManager.Item("rd_magic", "RDM_mead_plains");
+      RDM_mead_meadows.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
+      RDM_mead_meadows.RequiredItems.Add("Raspberry", 5, 0, false);
+      MaterialReplacer.RegisterGameObjectForShaderSwap(RDM_mead_meadows.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
+      ItemManager.Item RDM_mead_bforest = new ItemManager.Item("rd_magic", "RDM_mead_bforest");
+      RDM_mead_bforest.Crafting.Add(ItemManager.CraftingTable.Cauldron, 1);
+      RDM_mead_bforest.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
+      RDM_mead_bforest.RequiredItems.Add("Blueberries", 5, 0, false);
+      MaterialReplacer.RegisterGameObjectForShaderSwap(RDM_mead_bforest.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
+      ItemManager.Item RDM_mead_swamp = new ItemManager.Item("rd_magic", "RDM_mead_swamp");
+      RDM_mead_swamp.Crafting.Add(ItemManager.CraftingTable.Cauldron, 2);
+      RDM_mead_swamp.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
+      RDM_mead_swamp.RequiredItems.Add("Turnip", 8, 0, false);
+      MaterialReplacer.RegisterGameObjectForShaderSwap(RDM_mead_swamp.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
+      ItemManager.Item RDM_mead_mountain = new ItemManager.Item("rd_magic", "RDM_mead_mountain");
+      RDM_mead_mountain.Crafting.Add(ItemManager.CraftingTable.Cauldron, 3);
+      RDM_mead_mountain.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
+      RDM_mead_mountain.RequiredItems.Add("FreezeGland", 4, 0, false);
+      MaterialReplacer.RegisterGameObjectForShaderSwap(RDM_mead_mountain.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
+      ItemManager.Item RDM_mead_plains = new ItemManager.Item("rd_magic", "RDM_mead_plains");
       // The plains mead needs 10 Cloudberry, the largest single ingredient amount among the meads.
-      item10.Crafting.Add(ItemManager.CraftingTable.Cauldron, 4);
-      item10.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
-      item10.RequiredItems.Add("Cloudberry", 10, 0, false);
-      MaterialReplacer.RegisterGameObjectForShaderSwap(item10.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
-      ItemManager.Item item11 = new ItemManager.Item("rd_magic", "RDM_drink_01");
+      RDM_mead_plains.Crafting.Add(ItemManager.CraftingTable.Cauldron, 4);
+      RDM_mead_plains.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
+      RDM_mead_plains.RequiredItems.Add("Cloudberry", 10, 0, false);
+      MaterialReplacer.RegisterGameObjectForShaderSwap(RDM_mead_plains.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
+      ItemManager.Item RDM_drink_01 = new ItemManager.Item("rd_magic", "RDM_drink_01");
       // Drinks use Cauldron levels 1, 2 and 3 in the order of their number suffix, and none has an
       // Inventory recipe.
-      item11.Crafting.Add(ItemManager.CraftingTable.Cauldron, 1);
-      item11.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
-      item11.RequiredItems.Add("Thistle", 5, 0, false);
-      item11.RequiredItems.Add("AncientSeed", 2, 0, false);
-      item11.RequiredItems.Add("MushroomYellow", 5, 0, false);
-      MaterialReplacer.RegisterGameObjectForShaderSwap(item11.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
-      ItemManager.Item item12 = new ItemManager.Item("rd_magic", "RDM_drink_02");
-      item12.Crafting.Add(ItemManager.CraftingTable.Cauldron, 2);
-      item12.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
-      item12.RequiredItems.Add("Root", 2, 0, false);
-      item12.RequiredItems.Add("Guck", 6, 0, false);
-      item12.RequiredItems.Add("Ooze", 4, 0, false);
-      MaterialReplacer.RegisterGameObjectForShaderSwap(item12.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
-      ItemManager.Item item13 = new ItemManager.Item("rd_magic", "RDM_drink_03");
-      item13.Crafting.Add(ItemManager.CraftingTable.Cauldron, 3);
-      item13.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
-      item13.RequiredItems.Add("Crystal", 2, 0, false);
+      RDM_drink_01.Crafting.Add(ItemManager.CraftingTable.Cauldron, 1);
+      RDM_drink_01.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
+      RDM_drink_01.RequiredItems.Add("Thistle", 5, 0, false);
+      RDM_drink_01.RequiredItems.Add("AncientSeed", 2, 0, false);
+      RDM_drink_01.RequiredItems.Add("MushroomYellow", 5, 0, false);
+      MaterialReplacer.RegisterGameObjectForShaderSwap(RDM_drink_01.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
+      ItemManager.Item RDM_drink_02 = new ItemManager.Item("rd_magic", "RDM_drink_02");
+      RDM_drink_02.Crafting.Add(ItemManager.CraftingTable.Cauldron, 2);
+      RDM_drink_02.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
+      RDM_drink_02.RequiredItems.Add("Root", 2, 0, false);
+      RDM_drink_02.RequiredItems.Add("Guck", 6, 0, false);
+      RDM_drink_02.RequiredItems.Add("Ooze", 4, 0, false);
+      MaterialReplacer.RegisterGameObjectForShaderSwap(RDM_drink_02.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
+      ItemManager.Item RDM_drink_03 = new ItemManager.Item("rd_magic", "RDM_drink_03");
+      RDM_drink_03.Crafting.Add(ItemManager.CraftingTable.Cauldron, 3);
+      RDM_drink_03.RequiredItems.Add("RDM_water_bootle_full", 1, 0, false);
+      RDM_drink_03.RequiredItems.Add("Crystal", 2, 0, false);
       // Drink 03 takes 4 FreezeGland, the same amount as the mountain mead.
-      item13.RequiredItems.Add("FreezeGland", 4, 0, false);
-      item13.RequiredItems.Add("Blueberries", 6, 0, false);
-      MaterialReplacer.RegisterGameObjectForShaderSwap(item13.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
+      RDM_drink_03.RequiredItems.Add("FreezeGland", 4, 0, false);
+      RDM_drink_03.RequiredItems.Add("Blueberries", 6, 0, false);
+      MaterialReplacer.RegisterGameObjectForShaderSwap(RDM_drink_03.Prefab, MaterialReplacer.ShaderType.UseUnityShader);
     }
   }
 }

@@ -133,12 +133,12 @@ namespace Vikings_Magic
                         // Rejects Utility or Trinket items whose world level is below the current
                         // one when the world level is above zero. For example, world level 2
                         // rejects an item of level 1.
-                        bool isVegvisirLike = Game.m_worldLevel > 0 &&
+                        bool isBelowWorldLevel = Game.m_worldLevel > 0 &&
                                               item.m_worldLevel < Game.m_worldLevel &&
                                               (item.m_shared.m_itemType == ItemDrop.ItemData.ItemType.Utility ||
                                                item.m_shared.m_itemType == ItemDrop.ItemData.ItemType.Trinket);
 
-                        if (!isVegvisirLike)
+                        if (!isBelowWorldLevel)
                         {
                             ItemDrop.ItemData? previousItem = CodexSlot.GetEquippedCodex(player);
                             // Only one codex at a time: a different tracked codex is unflagged and

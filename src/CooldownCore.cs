@@ -18,9 +18,9 @@ namespace Vikings_Magic
     private static readonly Dictionary<string, SE_Stats?> Templates = new(StringComparer.Ordinal);
 
     /// <summary>
-    /// DateTime ticks are 100 ns, so dividing by 10,000,000 gives seconds.
+    /// DateTime ticks are 100 ns, so dividing by TimeSpan.TicksPerSecond gives seconds.
     /// </summary>
-    private static double GetNow() => DateTime.UtcNow.Ticks / 10000000.0;
+    private static double GetNow() => DateTime.UtcNow.Ticks / (double)TimeSpan.TicksPerSecond;
 
     internal static bool IsOnCooldown(Player player, string lastKey, string durationKey, string seName, out float remaining)
     {
@@ -55,7 +55,7 @@ namespace Vikings_Magic
         // no cooldown.
         if (ZNet.instance == null) return false;
 
-        double currentGameTime = ZNet.instance.GetTime().Ticks / 10000000.0;
+        double currentGameTime = ZNet.instance.GetTime().Ticks / (double)TimeSpan.TicksPerSecond;
         double elapsedOld = currentGameTime - last;
         duration = (float)Math.Max(0.0, duration - Math.Max(0.0, elapsedOld));
 

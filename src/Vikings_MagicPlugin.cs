@@ -20,7 +20,7 @@ namespace Vikings_Magic
     /// installed, without requiring it. The slot is added only if AzuEpiApi reports the mod as
     /// loaded.
     /// </summary>
-    [BepInPlugin("caldebex.Vikings_Magic", ModName, ModVersion)]
+    [BepInPlugin(ModGUID, ModName, ModVersion)]
     [BepInDependency("Azumatt.AzuExtendedPlayerInventory", BepInDependency.DependencyFlags.SoftDependency)]
     public class Vikings_MagicPlugin : BaseUnityPlugin
     {
@@ -156,7 +156,7 @@ namespace Vikings_Magic
                 new ConfigDescription(description),
                 synchronizedSetting);
 
-        private System.IO.FileSystemWatcher? _configWatcher = null!;
+        private System.IO.FileSystemWatcher? _configWatcher;
         /// <summary>
         /// _lastCfgWrite holds the Stopwatch timestamp of the latest change event, and
         /// _reloadScheduled marks a running reload coroutine. _watcherReady gates both the event
@@ -190,7 +190,7 @@ namespace Vikings_Magic
                 // Renamed uses a different delegate type, so a lambda forwards its args, which
                 // derive from FileSystemEventArgs. Editors that save by renaming a temp file still
                 // trigger a reload.
-                _configWatcher.Renamed += (_, args) => OnConfigFileChanged(_, args);
+                _configWatcher.Renamed += (sender, args) => OnConfigFileChanged(sender, args);
                 _configWatcher.Error += (_, args) => Logger.LogWarning($"Configuration watcher failed: {args.GetException()}");
                 // Set before events are enabled so the first notifications are not dropped by the
                 // handler's guard.

@@ -1,8 +1,8 @@
 // Small working replacement for the LocalizationManager library (no registry serves it): Load
 // remembers the calling plug-in and, whenever the game sets up its language (after the plug-ins
 // load), adds the plug-in's embedded translation "translations/<language>.yml" (plain "key: text"
-// lines) to Localization, fills in the placeholders ("{name}" replaced by a config entry's value, updated when the entry
-// changes) and raises OnLocalizationComplete.
+// lines) to Localization, fills in the placeholders ("{name}" replaced by a config entry's value,
+// updated when the entry changes) and raises OnLocalizationComplete.
 #nullable enable
 using System;
 using System.Collections.Generic;

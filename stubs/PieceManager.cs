@@ -1,7 +1,8 @@
 // Small working replacement for the PieceManager library (no registry serves it): a BuildPiece
 // loads its prefab from the plug-in's asset bundle and records its build station, category and
 // costs; the piece is added to ZNetScene through ItemManager's prefab registration, and its station
-// and costs are resolved when ObjectDB awakes. MaterialReplacer keeps the prefabs registered for a shader swap.
+// and costs are resolved when ObjectDB awakes. MaterialReplacer keeps the prefabs registered for a
+// shader swap.
 #nullable enable
 using System.Collections.Generic;
 using System.Linq;
